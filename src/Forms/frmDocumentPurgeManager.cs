@@ -1,0 +1,346 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Windows.Forms;
+
+using LanteNo.Classes;
+
+using XtremeCommandBars;
+using AxXtremeCommandBars;
+using XtremeDockingPane;
+using AxXtremeDockingPane;
+using XtremePropertyGrid;
+using AxXtremePropertyGrid;
+
+using BELMEVELReportingService.Classes.PurgeManager;
+
+namespace LanteNo.Forms
+{
+    public partial class frmDocumentPurgeManager : Form
+    {
+        #region Form level variables
+        SYSPROSRSServer.SYSPROSRSServer_Class client;
+
+        private BELMEVELReportingService.Classes.PurgeManager.SRSPurgeManager srsPurgeManager { get; set; }
+
+        public PropertyGridGlobalSettings p_PropertyGrid = new PropertyGridGlobalSettingsClass();
+        public CommandBarsGlobalSettings C_CommandBar = new CommandBarsGlobalSettingsClass();
+
+        private PropertyGridItem DateCategory;
+        private PropertyGridItem OperatorCategory;
+        private PropertyGridItem DocumentStatusCategory;
+
+        DocumentQueueMain documentQueueMain;
+
+        private CommandBar SimultorToolBar;
+        private CommandBarButton cmdRecordInCMS;
+        StatusBar StatusBar;
+        StatusBarPane Pane;
+
+        string OperatorCode = string.Empty;
+        string OperatorNetCode = string.Empty;
+        string CompanyId = string.Empty;
+        #endregion
+
+
+        #region Constructor
+        public frmDocumentPurgeManager(SYSPROSRSServer.SYSPROSRSServer_Class CLIENT, string OPERATORCODE, string COMPID, string OPERNETCODE, DocumentQueueMain DOCUMENTQUEUEMAIN)
+        {
+            client = CLIENT;
+            OperatorCode = OPERATORCODE;
+            OperatorNetCode = OPERNETCODE;
+            CompanyId = COMPID;
+            documentQueueMain = DOCUMENTQUEUEMAIN;
+            // Licences and resource images are set before InitializeComponent, which creates the
+            // ActiveX controls that use them.
+            p_PropertyGrid.License = HelperClass.PropertyGrid();
+            C_CommandBar.License = HelperClass.CommandBarsLicence();
+
+            p_PropertyGrid.ResourceImages.LoadFromFile(HelperClass.CodeJockThemeDll, HelperClass.CodeJockIniDll);
+            C_CommandBar.ResourceImages.LoadFromFile(HelperClass.CodeJockThemeDll, HelperClass.CodeJockIniDll);
+
+            InitializeComponent();
+        }
+        #endregion
+
+
+        #region Form events
+
+        private void frmPurgeManager_Load(object sender, EventArgs e)
+        {
+            try
+            {
+                //Change the text to user language
+                this.Text = HelperClass.getTranslation(this.Text);
+
+                //Get purge menager data from BELMEVEL
+                GetPurgeMangerUIData();
+
+                //Build the toolbar
+                BuildToolBar();
+
+                //Build up the purge manager property grid
+                BuildPropertyGrid();
+
+                if (StatusBar != null)
+                {
+                    // Pane 0 is cleared on load so no stale count shows before the first purge.
+                    Pane = StatusBar.FindPane(0);
+                    Pane.Text = "";
+                    Pane.RedrawPane();
+                }
+            }
+            catch (Exception ex)
+            {
+                throw ex;
+            }
+        }
+        #endregion
+
+
+        #region ToolBar and StatusBar
+        /// <summary>Built the toolbar for this form</summary>
+        private void BuildToolBar()
+        {
+            try
+            {
+                // Configure the CommandBars controls.
+                CommandBars.ActiveMenuBar.Visible = false;
+                CommandBars.ActiveMenuBar.Closeable = false;
+                CommandBars.ActiveMenuBar.ShowGripper = true;
+                CommandBars.ActiveMenuBar.ShowExpandButton = false;
+
+                // Initialize CommandBars images.
+                CommandBars.Icons = axImageManager1.Icons;
+
+                // This toolbar holds the Purge and Close buttons, and the Execute handler tells
+                // them apart by id.
+                this.SimultorToolBar = this.CommandBars.Add("SaveForToolbar", XTPBarPosition.xtpBarTop);
+                this.SimultorToolBar.EnableDocking(XTPToolBarFlags.xtpFlagStretched);
+
+                this.SimultorToolBar.DefaultButtonStyle = XTPButtonStyle.xtpButtonIconAndCaption;
+                this.SimultorToolBar.Visible = true;
+
+                //Purge button
+                this.cmdRecordInCMS = (CommandBarButton)SimultorToolBar.Controls.Add(XTPControlType.xtpControlButton, 1, HelperClass.getTranslation("&Purge", true), -1, false);
+                this.cmdRecordInCMS.BeginGroup = true;
+                this.cmdRecordInCMS.Style = XTPButtonStyle.xtpButtonIconAndCaption;
+                this.cmdRecordInCMS.IconId = 2;
+                this.cmdRecordInCMS.TooltipText = HelperClass.getTranslation("&Purge", true);
+
+                //Close button
+                this.cmdRecordInCMS = (CommandBarButton)SimultorToolBar.Controls.Add(XTPControlType.xtpControlButton, 2, HelperClass.getTranslation("&Close", true), -1, false);
+                this.cmdRecordInCMS.BeginGroup = true;
+                this.cmdRecordInCMS.Style = XTPButtonStyle.xtpButtonCaption;
+                this.cmdRecordInCMS.TooltipText = HelperClass.getTranslation("&Close", true);
+
+                this.CommandBars.Refresh();
+            }
+            catch (Exception ex)
+            {
+                MessageBox.Show(ex.Message, "Error on BuildToolBar", MessageBoxButtons.OK, MessageBoxIcon.Stop);
+            }
+        }
+
+        /// <summary>Build the status bar for this form</summary>
+        private void BuidStatusBar()
+        {
+            try
+            {
+                //Build the status bar
+                this.StatusBar = this.CommandBars.StatusBar;
+                this.CommandBars.StatusBar.Visible = true;
+                this.CommandBars.ToolTipContext.Style = XTPToolTipStyle.xtpToolTipResize;
+
+                //Get the send data of the status bar
+                Pane = StatusBar.AddPane(0);
+                Pane.Style = XTPStatusPaneStyle.xtpStatusPaneNoBorders;
+                Pane.Text = "0 " + HelperClass.getTranslation("Item(s)");
+                // A width of 0 is passed to the pane as it stands.
+                Pane.Width = 0;
+            }
+            catch (Exception ex)
+            {
+                throw ex;
+            }
+        }
+        #endregion
+
+
+        #region Private methods
+        /// <summary>Purge the Document Queue transactions</summary>
+        private void PurgeDocumentsInDocumentQueue()
+        {
+            DialogResult result;
+
+            // Purging only goes ahead on OK. Cancel leaves the filters and the status bar
+            // unchanged.
+            result = MessageBox.Show(HelperClass.getTranslation("Ok to start purge?"), HelperClass.getTranslation("Start Purge"), MessageBoxButtons.OKCancel, MessageBoxIcon.Information);
+
+            if (result == DialogResult.No || result == DialogResult.Cancel) return;
+
+            // Operators is emptied before each run so only the operator now shown in the grid is
+            // sent, not ones left from an earlier purge.
+            srsPurgeManager.Operators.Clear();
+
+            Pane = StatusBar.FindPane(0);
+            Pane.Text = HelperClass.getTranslation("Purging in progress...");
+
+            try
+            {
+                // Grid items 1, 2 and 3 are the on/off flags for the date, operator and status
+                // categories. Items 10 to 13 hold their values, and the ValueChanged handler uses
+                // the same ids.
+                srsPurgeManager.PurgBydate = (bool)this.wndPropertyGrid.FindItem(1).Value;
+                srsPurgeManager.PurgByOperator = (bool)this.wndPropertyGrid.FindItem(2).Value;
+                srsPurgeManager.PurgByStatus = (bool)this.wndPropertyGrid.FindItem(3).Value;
+
+                // When no category is ticked, the server is not called and nothing is deleted.
+                if (srsPurgeManager.PurgBydate || srsPurgeManager.PurgByOperator || srsPurgeManager.PurgByStatus)
+                {
+                    // Both dates are read whenever any category is ticked, even when only operator
+                    // or status filtering is on. ValueChanged stores them as dd/MM/yyyy text, and
+                    // DateTime.Parse reads that text with the current culture.
+                    srsPurgeManager.FromDate = DateTime.Parse(this.wndPropertyGrid.FindItem(10).Value.ToString());
+                    srsPurgeManager.ToDate = DateTime.Parse(this.wndPropertyGrid.FindItem(11).Value.ToString());
+
+                    if (srsPurgeManager.PurgByOperator)
+                        srsPurgeManager.Operators.Add((this.wndPropertyGrid.FindItem(12)).MaskedText);
+
+                    if (srsPurgeManager.PurgByStatus)
+                    {
+                        //Need to get the approriageid status codes
+                        foreach (KeyValuePair<int,string> Item in srsPurgeManager.ReportStatus)
+                        {
+                            // The status is matched by its display text against ReportStatus.
+                            // Every key whose text equals the chosen value is added, so two codes
+                            // with the same text both get purged.
+                            if (Item.Value == (this.wndPropertyGrid.FindItem(13)).MaskedText)
+                                srsPurgeManager.StatusCodesToDelete.Add(Item.Key);
+                        }
+                    }
+
+                    // The server returns a new purge manager object that carries RowsDeleted, so
+                    // the field is replaced with it and later runs build on the returned instance.
+                    srsPurgeManager = client.PurgeDocumentQueue(OperatorCode, OperatorNetCode, CompanyId, srsPurgeManager);
+
+                    // The singular wording is used only when exactly one row was removed. Zero
+                    // uses the plural.
+                    if (srsPurgeManager.RowsDeleted == 1)
+                        Pane.Text = srsPurgeManager.RowsDeleted.ToString() + " " + HelperClass.getTranslation("record purged");
+                    else
+                        Pane.Text = srsPurgeManager.RowsDeleted.ToString() + " " + HelperClass.getTranslation("records purged");
+
+                    Pane.RedrawPane();
+
+                    //Updtae the main document queue
+                    documentQueueMain.QueryDocumentQueue();
+                }
+                else
+                    Pane.Text = "0 " + HelperClass.getTranslation("records purged"); ;
+            }
+            catch (Exception ex)
+            {
+                // The status text is cleared before the error is rethrown, so "Purging in
+                // progress..." does not remain on screen.
+                Pane.Text = "";
+                throw ex;
+            }
+        }
+
+        /// <summary>Get the purge manager data</summary>
+        private void GetPurgeMangerUIData()
+        {
+            try
+            {
+                srsPurgeManager = client.GetDocumentPurgeManagerData(OperatorCode, OperatorNetCode, CompanyId);
+
+                // A server-side error arrives as text and is raised here, so it ends up in the
+                // message box below. Loading the form then continues.
+                if (!string.IsNullOrEmpty(srsPurgeManager.ErrorMessage))
+                    throw new Exception(srsPurgeManager.ErrorMessage);
+            }
+            catch (Exception ex)
+            {
+                MessageBox.Show(ex.Message, "Error on GetPurgeMangerUIData", MessageBoxButtons.OK, MessageBoxIcon.Stop);
+            }
+        }
+        #endregion
+
+
+        #region Event handlers
+        /// <summary>Handle the execute event</summary>
+        private void CommandBars_Execute(object sender, AxXtremeCommandBars._DCommandBarsEvents_ExecuteEvent e)
+        {
+            try
+            {
+                // These ids match the ones given to Controls.Add in BuildToolBar: 1 is Purge and 2
+                // is Close.
+                switch (e.control.Id)
+                {
+                    case 1:
+                        PurgeDocumentsInDocumentQueue();
+                        break;
+                    case 2:
+                        this.Close();
+                        break;
+                }
+            }
+            catch (Exception ex)
+            {
+                throw ex;
+            }
+        }
+
+        /// <summary>Handle the event when a change occurs in the purge manager property grid</summary>
+        private void wndPropertyGrid_ValueChanged(object sender, AxXtremePropertyGrid._DPropertyGridEvents_ValueChangedEvent e)
+        {
+            try
+            {
+                switch (e.item.Id)
+                {
+                    case 1:
+                        //Date category
+                        (this.wndPropertyGrid.FindItem(10).ReadOnly) = (this.wndPropertyGrid.FindItem(11).ReadOnly) = !(bool)e.item.Value;
+                        break;
+                    case 2:
+                        //Operator category
+                        (this.wndPropertyGrid.FindItem(12)).ReadOnly = !(bool)e.item.Value;
+                        break;
+                    case 3:
+                        //status of documents category
+                        (this.wndPropertyGrid.FindItem(13)).ReadOnly = !(bool)e.item.Value;
+                        break;
+                    case 10:
+                    case 11:
+                        // Rewrites the chosen date as dd/MM/yyyy text, which is the form the purge
+                        // step later parses.
+                        e.item.Value = DateTime.Parse(e.item.Value.ToString()).ToString("dd/MM/yyyy");
+                        break;
+                }
+            }
+            catch (Exception ex)
+            {
+                MessageBox.Show(ex.Message, HelperClass.getTranslation("Error on Value Changed"), MessageBoxButtons.OK, MessageBoxIcon.Stop);
+            }
+        }
+
+        private void CommandBars_ResizeEvent(object sender, EventArgs e)
+        {
+            try
+            {
+                int L, T, R, B;
+
+                this.CommandBars.GetClientRect(out L, out T, out R, out B);
+                // The grid fills the command bars' client area, less 28 pixels at the bottom for
+                // the status bar.
+                this.wndPropertyGrid.SetBounds(L, T, R - L, B - 28);
+            }
+            catch (Exception ex)
+            {
+                throw ex;
+            }
+        }
+        #endregion
+    }
+}
