@@ -831,6 +831,22 @@ namespace LanteNo
 
         void GetOperatorPreferencces()
         {
+            try
+            {
+                // ReportQueueMain.ShowScheduleSatus saves this list's layout in the operator's
+                // preferences under ServerSide/ScheduleQueue/ScheduleQueueSettings.
+                XmlDocument xmlPreference = new XmlDocument();
+                xmlPreference.LoadXml(client.QueryOperatorPreference(OperatorCode, string.Empty, CompanyId));
+                XmlNode xnSettings = xmlPreference.SelectSingleNode("//OperatorPreferences/ServerSide/ScheduleQueue/ScheduleQueueSettings");
+                if (xnSettings != null)
+                {
+                    prefReportControl = xnSettings.InnerText;
+                }
+            }
+            catch (Exception)
+            {
+                // DO NOT RAISE ERROR
+            }
         }
 
         public String DeleteSchdeuleStatus()
@@ -862,7 +878,7 @@ namespace LanteNo
                 {
                     foreach (ReportRow Row in ReportControlMain.SelectedRows)
                     {
-                            ReportControlMain.Records.RemoveAt(ReportControlMain.SelectedRows[Row.Index].Index);
+                            ReportControlMain.Records.RemoveAt(Row.Record.Index);
                     }
 
                     ReportControlMain.Refresh();

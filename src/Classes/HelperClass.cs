@@ -15,7 +15,7 @@ namespace LanteNo.Classes
         /// Returns the input unchanged, so StripAmpersend has no effect and "&amp;Purge" keeps its
         /// ampersand as the menu accelerator marker.
         /// </summary>
-        internal static string getTranslation(string StringToTranslate, bool StripAmpersend)
+        internal static string getTranslation(string StringToTranslate, bool StripAmpersend = false)
         {
             try
             {

@@ -4,6 +4,7 @@ using System.Linq;
 using System.Windows.Forms;
 
 using LanteNo.Classes;
+using LanteNo.UserControls;
 
 using XtremeCommandBars;
 using AxXtremeCommandBars;
@@ -34,7 +35,7 @@ namespace LanteNo.Forms
 
         private CommandBar SimultorToolBar;
         private CommandBarButton cmdRecordInCMS;
-        StatusBar StatusBar;
+        XtremeCommandBars.StatusBar StatusBar;
         StatusBarPane Pane;
 
         string OperatorCode = string.Empty;
@@ -81,6 +82,9 @@ namespace LanteNo.Forms
 
                 //Build up the purge manager property grid
                 BuildPropertyGrid();
+
+                //Build the status bar
+                BuidStatusBar();
 
                 if (StatusBar != null)
                 {
@@ -139,6 +143,50 @@ namespace LanteNo.Forms
             catch (Exception ex)
             {
                 MessageBox.Show(ex.Message, "Error on BuildToolBar", MessageBoxButtons.OK, MessageBoxIcon.Stop);
+            }
+        }
+
+        /// <summary>Build the purge manager property grid: switches 1-3 and their values 10-13</summary>
+        private void BuildPropertyGrid()
+        {
+            try
+            {
+                this.wndPropertyGrid.VisualTheme = HelperClass.GetPropertyGridTheme;
+                PropertyGridItem item;
+
+                //Date category
+                DateCategory = this.wndPropertyGrid.AddCategory(HelperClass.getTranslation("Request date"));
+                DateCategory.AddChildItem(PropertyItemType.PropertyItemBool, HelperClass.getTranslation("Purge by request date"), false).Id = 1;
+                item = DateCategory.AddChildItem(PropertyItemType.PropertyItemDate, HelperClass.getTranslation("From date"), srsPurgeManager.FromDate);
+                item.Id = 10;
+                item.ReadOnly = true;
+                item = DateCategory.AddChildItem(PropertyItemType.PropertyItemDate, HelperClass.getTranslation("To date"), srsPurgeManager.ToDate);
+                item.Id = 11;
+                item.ReadOnly = true;
+
+                //Operator category
+                OperatorCategory = this.wndPropertyGrid.AddCategory(HelperClass.getTranslation("Operator"));
+                OperatorCategory.AddChildItem(PropertyItemType.PropertyItemBool, HelperClass.getTranslation("Purge by operator"), false).Id = 2;
+                item = OperatorCategory.AddChildItem(PropertyItemType.PropertyItemString, HelperClass.getTranslation("Operator"), srsPurgeManager.Operators.FirstOrDefault() ?? string.Empty);
+                foreach (string op in srsPurgeManager.Operators)
+                    item.Constraints.Add(op);
+                item.Id = 12;
+                item.ReadOnly = true;
+
+                //status of documents category
+                DocumentStatusCategory = this.wndPropertyGrid.AddCategory(HelperClass.getTranslation("Document status"));
+                DocumentStatusCategory.AddChildItem(PropertyItemType.PropertyItemBool, HelperClass.getTranslation("Purge by status"), false).Id = 3;
+                item = DocumentStatusCategory.AddChildItem(PropertyItemType.PropertyItemString, HelperClass.getTranslation("Status"), srsPurgeManager.ReportStatus.Values.FirstOrDefault() ?? string.Empty);
+                foreach (string caption in srsPurgeManager.ReportStatus.Values)
+                    item.Constraints.Add(caption);
+                item.Id = 13;
+                item.ReadOnly = true;
+
+                DateCategory.Expanded = OperatorCategory.Expanded = DocumentStatusCategory.Expanded = true;
+            }
+            catch (Exception ex)
+            {
+                throw ex;
             }
         }
 

@@ -64,7 +64,7 @@ namespace LanteNo.Forms
         private PropertyGridItem ReportStatusCategory;
         private SYSPROSRSServer.SYSPROSRSServer_Class client;
         private ReportQueueMain reportQueueMain;
-        private StatusBar StatusBar;
+        private XtremeCommandBars.StatusBar StatusBar;
         private StatusBarPane Pane;
 
         private void frmPurgeManager_Load(object sender, EventArgs e)
@@ -77,6 +77,7 @@ namespace LanteNo.Forms
                 GetPurgeMangerUIData();
                 BuildToolBar();
                 BuildPropertyGrid();
+                BuidStatusBar();
                 // The status bar may not exist yet, so the pane is touched only when it does.
                 if (StatusBar != null)
                 {
@@ -131,6 +132,52 @@ namespace LanteNo.Forms
                 
                 MessageBox.Show(ex.Message, "Error on BuildToolBar", 
                     MessageBoxButtons.OK, MessageBoxIcon.Hand, MessageBoxDefaultButton.Button1);
+            }
+        }
+
+        private void BuildPropertyGrid()
+        {
+            try
+            {
+                // Ids 1-3 are the switches and 10-13 their values, as read by the purge and by
+                // wndPropertyGrid_ValueChanged. Each value stays read-only until its switch is on.
+                wndPropertyGrid.VisualTheme = HelperClass.GetPropertyGridTheme;
+                PropertyGridItem item;
+
+                DateCategory = wndPropertyGrid.AddCategory(HelperClass.getTranslation("Request date", false));
+                DateCategory.AddChildItem(PropertyItemType.PropertyItemBool, HelperClass.getTranslation("Purge by request date", false), false).Id = 1;
+                item = DateCategory.AddChildItem(PropertyItemType.PropertyItemDate, HelperClass.getTranslation("From date", false), srspurgmanager.FromDate);
+                item.Id = 10;
+                item.ReadOnly = true;
+                item = DateCategory.AddChildItem(PropertyItemType.PropertyItemDate, HelperClass.getTranslation("To date", false), srspurgmanager.ToDate);
+                item.Id = 11;
+                item.ReadOnly = true;
+
+                OperatorCategory = wndPropertyGrid.AddCategory(HelperClass.getTranslation("Operator", false));
+                OperatorCategory.AddChildItem(PropertyItemType.PropertyItemBool, HelperClass.getTranslation("Purge by operator", false), false).Id = 2;
+                item = OperatorCategory.AddChildItem(PropertyItemType.PropertyItemString, HelperClass.getTranslation("Operator", false),
+                    srspurgmanager.Operators.Count > 0 ? srspurgmanager.Operators[0] : string.Empty);
+                foreach (string op in srspurgmanager.Operators)
+                { item.Constraints.Add(op); }
+                item.Id = 12;
+                item.ReadOnly = true;
+
+                ReportStatusCategory = wndPropertyGrid.AddCategory(HelperClass.getTranslation("Report status", false));
+                ReportStatusCategory.AddChildItem(PropertyItemType.PropertyItemBool, HelperClass.getTranslation("Purge by status", false), false).Id = 3;
+                item = ReportStatusCategory.AddChildItem(PropertyItemType.PropertyItemString, HelperClass.getTranslation("Status", false), string.Empty);
+                foreach (KeyValuePair<int, string> kp in srspurgmanager.ReportStatus)
+                {
+                    if (item.Constraints.Count == 0) { item.Value = kp.Value; }
+                    item.Constraints.Add(kp.Value);
+                }
+                item.Id = 13;
+                item.ReadOnly = true;
+
+                DateCategory.Expanded = OperatorCategory.Expanded = ReportStatusCategory.Expanded = true;
+            }
+            catch (Exception ex)
+            {
+                throw ex;
             }
         }
 
