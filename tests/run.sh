@@ -10,4 +10,4 @@ if command -v pg_ctlcluster >/dev/null; then
 fi
 dotnet build LanteNo.sln -nologo -v q
 timeout 1200 xvfb-run -a mono "${NUGET_PACKAGES:-$HOME/.nuget/packages}/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe" \
-  tests/LanteNo.Tests/bin/Debug/net48/LanteNo.Tests.dll -parallel none "$@"
+  tests/LanteNo.Tests/bin/Debug/net48/LanteNo.Tests.dll -parallel none -noappdomain "$@"

@@ -24,8 +24,10 @@ namespace LanteNo.Tests
         /// <summary>"caption: text" of every message box shown during the test.</summary>
         public static readonly List<string> Messages = new List<string>();
 
-        static Ui()
+        /// <summary>Starts the UI thread once (not from a static constructor, which it would wait for).</summary>
+        static void Start()
         {
+            if (main != null) return;
             ManualResetEvent ready = new ManualResetEvent(false);
             Thread thread = new Thread(() =>
             {
@@ -46,6 +48,7 @@ namespace LanteNo.Tests
         /// <summary>Runs the test body on the UI thread, bounded to 60 seconds.</summary>
         public static void Run(Action body)
         {
+            Start();
             Exception error = null;
             ManualResetEvent done = new ManualResetEvent(false);
             main.BeginInvoke((Action)(() =>
