@@ -48,18 +48,6 @@ namespace LanteNo.Tests
             grid.MouseAt(button, cell.X + 5, cell.Y + 5);
         }
 
-        /// <summary>A header click opens ColumnPopup (modal under Mono: a timer closes it), then the menu item.</summary>
-        static void ColumnMenu(ReportQueueMain pane, int item, string menuItem)
-        {
-            AxReportControl grid = Grid(pane);
-            Timer close = new Timer { Interval = 100 };
-            close.Tick += delegate { close.Dispose(); (Ui.Field(Ui.Field(pane, "ColumnPopup"), "Wnd") as Control)?.Hide(); };
-            close.Start();
-            Rectangle header = grid.HeaderBounds(grid.Columns.Find(item));
-            grid.MouseAt(MouseButtons.Left, header.X + 5, header.Y + 5);
-            Ui.Get<MenuItem>(pane, menuItem).PerformClick();
-        }
-
         static void Press(ReportQueueMain pane, string item) { Ui.Get<ToolStripItem>(pane, item).PerformClick(); }
 
         /// <summary>An attribute of a stored report, or "gone" when it is no longer stored.</summary>
@@ -270,24 +258,24 @@ namespace LanteNo.Tests
                     ReportQueueMain pane = Open();
                     AxReportControl grid = Grid(pane);
                     Assert.Equal("M2,M1,M3", Shown(pane));
-                    ColumnMenu(pane, 2, "mnuSortAscending");
+                    Ui.ColumnMenu(pane, 2, "mnuSortAscending");
                     Assert.Equal("M1,M2,M3", Shown(pane));
-                    ColumnMenu(pane, 2, "mnuSortDescending");
+                    Ui.ColumnMenu(pane, 2, "mnuSortDescending");
                     Assert.Equal("M3,M2,M1", Shown(pane));
 
-                    ColumnMenu(pane, 5, "mnuGroupByThisField");
+                    Ui.ColumnMenu(pane, 5, "mnuGroupByThisField");
                     Assert.Equal("Completed,In Queue", string.Join(",", grid.Rows.Where(r => r.GroupRow).Select(r => r.Caption)));
                     Assert.Equal("M1,M3,M2", Shown(pane));
                     Assert.False(grid.Columns.Find(5).Visible);
-                    ColumnMenu(pane, 2, "mnuGroupByBox");
+                    Ui.ColumnMenu(pane, 2, "mnuGroupByBox");
                     Assert.False(grid.ShowGroupBox);
 
-                    ColumnMenu(pane, 6, "mnuRemoveColumn");
+                    Ui.ColumnMenu(pane, 6, "mnuRemoveColumn");
                     Assert.False(grid.Columns.Find(6).Visible);
-                    ColumnMenu(pane, 3, "mnuAlignmentAlignRight");
+                    Ui.ColumnMenu(pane, 3, "mnuAlignmentAlignRight");
                     Assert.Equal(XTPColumnAlignment.xtpAlignmentRight, grid.Columns.Find(3).Alignment);
 
-                    ColumnMenu(pane, 2, "mnuFieldChooserPopup");
+                    Ui.ColumnMenu(pane, 2, "mnuFieldChooserPopup");
                     frmFieldChooser chooser = Application.OpenForms.OfType<frmFieldChooser>().Single();
                     Assert.Contains("Completed date", ((ListBox)chooser.wndFieldChooser.Controls["lstFields"]).Items.Cast<ReportColumn>().Select(c => c.Caption));
                     chooser.wndFieldChooser.ChooseField(grid.Columns.Find(6));
@@ -307,7 +295,7 @@ namespace LanteNo.Tests
                 {
                     ReportQueueMain pane = Open();
                     AxReportControl grid = Grid(pane);
-                    ColumnMenu(pane, 5, "mnuGroupByThisField");
+                    Ui.ColumnMenu(pane, 5, "mnuGroupByThisField");
                     Assert.Equal(5, grid.Rows.Count);
                     Click(pane, "E2", 2, MouseButtons.Right);
                     Press(pane, "cmCollapseAll");
@@ -333,7 +321,7 @@ namespace LanteNo.Tests
                     ReportQueueMain pane = Open("ADMIN;0;NET01;true");
                     Ui.Get<ToolStripComboBox>(pane, "cboDateRequested").SelectedIndex = 5;
                     Ui.Get<ToolStripComboBox>(pane, "cboStatus").SelectedIndex = 3;
-                    ColumnMenu(pane, 6, "mnuRemoveColumn");
+                    Ui.ColumnMenu(pane, 6, "mnuRemoveColumn");
                     pane.FindForm().Dispose();
                     string saved = data.Read("Preferences/ADMIN.xml");
                     Assert.Contains("<RequestDateIndex>5</RequestDateIndex><StatusIndex>3</StatusIndex>", saved);

@@ -37,7 +37,7 @@ namespace LanteNo.Tests
                     {
                         Assert.Equal(3, grid.Rows.Count);
                         Assert.True(grid.Columns.Find(5).Visible);
-                        ColumnMenu(ctl, grid, grid.Columns.Find(5), "mnuRemoveColumn");
+                        Ui.ColumnMenu(ctl, 5, "mnuRemoveColumn");
                         Assert.False(grid.Columns.Find(5).Visible);
                         f.Size = new Size(900, 520);
                     });
@@ -280,23 +280,6 @@ namespace LanteNo.Tests
             open();
             if (error != null) ExceptionDispatchInfo.Capture(error).Throw();
             Assert.True(ran, typeof(T).Name + " was not shown");
-        }
-
-        /// <summary>A header click on column, then item of the column menu (Mono's ContextMenu.Show blocks until closed).</summary>
-        static void ColumnMenu(Control pane, AxReportControl grid, XtremeReportControl.ReportColumn column, string item)
-        {
-            ContextMenu popup = Ui.Get<ContextMenu>(pane, "ColumnPopup");
-            Timer timer = new Timer { Interval = 200 };
-            timer.Tick += delegate
-            {
-                timer.Dispose();
-                (Ui.Field(popup, "Wnd") as Control)?.Hide();
-                Ui.Get<MenuItem>(pane, item).PerformClick();
-            };
-            timer.Start();
-            Rectangle r = grid.HeaderBounds(column);
-            grid.MouseAt(MouseButtons.Left, r.X + 5, r.Y + 5);
-            Ui.Pump(300);
         }
 
         static AxReportControl Grid(Control control) { return Ui.Get<AxReportControl>(control, "ReportControlMain"); }

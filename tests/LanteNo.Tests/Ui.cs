@@ -120,6 +120,21 @@ namespace LanteNo.Tests
             return window;
         }
 
+        /// <summary>
+        /// A header click on the pane's column showing item, then that item of its column menu.
+        /// Mono's ContextMenu.Show blocks until the menu closes, so a timer closes it.
+        /// </summary>
+        public static void ColumnMenu(Control pane, int item, string menuItem)
+        {
+            AxXtremeReportControl.AxReportControl grid = Get<AxXtremeReportControl.AxReportControl>(pane, "ReportControlMain");
+            System.Windows.Forms.Timer close = new System.Windows.Forms.Timer { Interval = 100 };
+            close.Tick += delegate { close.Dispose(); (Field(Field(pane, "ColumnPopup"), "Wnd") as Control)?.Hide(); };
+            close.Start();
+            System.Drawing.Rectangle header = grid.HeaderBounds(grid.Columns.Find(item));
+            grid.MouseAt(MouseButtons.Left, header.X + 5, header.Y + 5);
+            Get<MenuItem>(pane, menuItem).PerformClick();
+        }
+
         /// <summary>A private field of the first-commit code, such as a designer control.</summary>
         public static T Get<T>(object owner, string name) { return (T)Field(owner, name); }
 
