@@ -1067,12 +1067,12 @@ namespace LanteNo
                         
                         //set the group caption text for the request date column
                         bool bOKToday = DateTime.Today.Date == ReportQueueQuery.RequestDate.Date;
-                        // Only exact gaps of 1, 7, 30 and 365 days match these tests. Any other
-                        // date keeps the "Older" caption set below.
+                        // Yesterday is an exact gap of 1 day; the others are ranges of up to 7, 30
+                        // and 365 days. Any older date keeps the "Older" caption set below.
                         bool bOKYesterday = DateTime.Today.Date - ReportQueueQuery.RequestDate.Date == TimeSpan.FromDays(1);
-                        bool bOKLastWeek = DateTime.Today.Date - ReportQueueQuery.RequestDate.Date == TimeSpan.FromDays(7);
-                        bool bOKLastMonth = DateTime.Today.Date - ReportQueueQuery.RequestDate.Date == TimeSpan.FromDays(30);
-                        bool bOKLastYear = DateTime.Today.Date - ReportQueueQuery.RequestDate.Date == TimeSpan.FromDays(365);
+                        bool bOKLastWeek = DateTime.Today.Date - ReportQueueQuery.RequestDate.Date <= TimeSpan.FromDays(7);
+                        bool bOKLastMonth = DateTime.Today.Date - ReportQueueQuery.RequestDate.Date <= TimeSpan.FromDays(30);
+                        bool bOKLastYear = DateTime.Today.Date - ReportQueueQuery.RequestDate.Date <= TimeSpan.FromDays(365);
 
                         // The captions are assigned from widest to narrowest, so a later match
                         // overwrites an earlier one. "Today" is applied last and takes precedence.
@@ -1445,6 +1445,9 @@ namespace LanteNo
 
                     if (oNode.SelectSingleNode("ReportControl") != null)
                         prefReportControl = oNode.SelectSingleNode("ReportControl").InnerText;                
+
+                    // Saved again as loaded, unless the schedule dialog replaces it in this session.
+                    xnScheduleQueue = oNode.SelectSingleNode("ScheduleQueue");
                 }
             }
             catch (System.Exception)
@@ -1902,8 +1905,8 @@ namespace LanteNo
                 strPreferences.Append("<RequestDateIndex>" + this.cboDateRequested.SelectedIndex + "</RequestDateIndex>");
                 strPreferences.Append("<StatusIndex>" + this.cboStatus.SelectedIndex + "</StatusIndex>");
                 strPreferences.Append("<ReportControl>" + this.ReportControlMain.SaveSettings() + "</ReportControl>");
-                // Schedule settings are included only after the schedule dialog has been opened in
-                // this session.
+                // Schedule settings are those loaded with the preferences, or those of the schedule
+                // dialog when it was opened in this session.
                 if (xnScheduleQueue != null)
                     strPreferences.Append("<ScheduleQueue>" + xnScheduleQueue.InnerXml + "</ScheduleQueue>");
                 strPreferences.Append("</ServerSide>");

@@ -431,10 +431,10 @@ namespace LanteNo
                 QueryReportScheduleQueue();
             }
 
-            // The Delete key clears the whole list, not just the selection.
+            // The Delete key deletes the selection, as the Delete button does.
             if (e.keyCode == (int)Keys.Delete)
             {
-                DeleteAllSchdeuleStatusItems();
+                btnDelete_Click_1(this, EventArgs.Empty);
             }
         }
 

@@ -247,8 +247,8 @@ namespace LanteNo.Forms
                 if (srsPurgeManager.PurgBydate || srsPurgeManager.PurgByOperator || srsPurgeManager.PurgByStatus)
                 {
                     // Both dates are read whenever any category is ticked, even when only operator
-                    // or status filtering is on. ValueChanged stores them as dd/MM/yyyy text, and
-                    // DateTime.Parse reads that text with the current culture.
+                    // or status filtering is on. ValueChanged keeps them as dates, whose text
+                    // DateTime.Parse reads back with the current culture.
                     srsPurgeManager.FromDate = DateTime.Parse(this.wndPropertyGrid.FindItem(10).Value.ToString());
                     srsPurgeManager.ToDate = DateTime.Parse(this.wndPropertyGrid.FindItem(11).Value.ToString());
 
@@ -361,9 +361,8 @@ namespace LanteNo.Forms
                         break;
                     case 10:
                     case 11:
-                        // Rewrites the chosen date as dd/MM/yyyy text, which is the form the purge
-                        // step later parses.
-                        e.item.Value = DateTime.Parse(e.item.Value.ToString()).ToString("dd/MM/yyyy");
+                        // Keeps the chosen day as a date, which the purge step later parses.
+                        e.item.Value = DateTime.Parse(e.item.Value.ToString()).Date;
                         break;
                 }
             }

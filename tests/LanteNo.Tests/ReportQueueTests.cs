@@ -281,6 +281,15 @@ namespace LanteNo.Tests
                     chooser.wndFieldChooser.ChooseField(grid.Columns.Find(6));
                     Assert.True(grid.Columns.Find(6).Visible);
                     Assert.Empty(Ui.Messages);
+
+                    data.Write("ReportQueue.xml", Queue(new[] { "", "-1", "-3", "-7", "-20", "-100", "-500" }.Select(d => R("D" + d, 0, "today" + d)).ToArray()));
+                    ReportQueueMain dates = Open();
+                    Ui.Get<ToolStripComboBox>(dates, "cboDateRequested").SelectedIndex = 5;
+                    Press(dates, "tiRefresh");
+                    Ui.ColumnMenu(dates, 3, "mnuGroupByThisField");
+                    string groups = "";
+                    foreach (ReportRow row in Grid(dates).Rows) groups += row.GroupRow ? " " + row.Caption.Replace("Requested date: ", "") + ":" : row.Record[0].Value + ",";
+                    Assert.Equal(" Older:D-500, This year:D-100, This month:D-20, This week:D-3,D-7, Yesterday:D-1, Today:D,", groups);
                 });
             }
         }

@@ -1,8 +1,10 @@
 using System;
 using System.Drawing;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Runtime.ExceptionServices;
+using System.Threading;
 using System.Windows.Forms;
 using System.Xml.Linq;
 using AxXtremeReportControl;
@@ -46,6 +48,13 @@ namespace LanteNo.Tests
                     {
                         Assert.False(grid.Columns.Find(5).Visible, "the removed column is back");
                         Assert.True(grid.Columns.Find(3).Visible);
+                        Assert.Equal(new Size(900, 520), f.Size);
+                    });
+                    pane.UpdateOperatorPreferences();
+                    QueuePane("ADMIN").UpdateOperatorPreferences(); // a session that did not open it
+                    OpenSchedules(QueuePane("ADMIN"), (f, ctl, grid) =>
+                    {
+                        Assert.False(grid.Columns.Find(5).Visible, "the removed column is back");
                         Assert.Equal(new Size(900, 520), f.Size);
                     });
                 });
@@ -98,6 +107,11 @@ namespace LanteNo.Tests
                     Ui.Get<ToolStripButton>(ctl, "btnDelete").PerformClick();
                     Assert.Contains(Ui.Messages, m => m.Contains("None of the schedule entries was found"));
                     Assert.Equal(2, grid.Rows.Count);
+
+                    Click(grid, 0, 3);
+                    grid.KeyAt(Keys.Delete);
+                    Assert.Equal(new[] { "Monthly debtors" }, Texts(grid, 3));
+                    Assert.Equal(new[] { "S2", "S9", "S4" }, Stored(data, "ScheduleQueue.xml"));
                 }));
             }
         }
@@ -243,6 +257,24 @@ namespace LanteNo.Tests
                     Assert.Equal("2 Items", Status(pane));
                     Assert.Equal(new[] { "D1", "D3" }, Stored(data, "DocumentQueue.xml"));
                     Assert.False(Directory.Exists(Path.Combine(data.Company, "Documents", "ORD2")));
+
+                    data.Write("DocumentQueue.xml", "<DocumentQueue>" +
+                        "<Document Guid='D4' Folder='F4' Operator='ADMIN' RequestDate='2026-03-10T09:00:00' Status='99'/>" +
+                        "<Document Guid='D5' Folder='F5' Operator='ADMIN' RequestDate='2026-03-20T09:00:00' Status='99'/>" +
+                        "<Document Guid='D6' Folder='F6' Operator='ADMIN' RequestDate='today+1' Status='99'/></DocumentQueue>");
+                    CultureInfo culture = Thread.CurrentThread.CurrentCulture;
+                    Thread.CurrentThread.CurrentCulture = CultureInfo.InvariantCulture;
+                    try
+                    {
+                        Modal<frmDocumentPurgeManager>(() => Ui.Get<ToolStripButton>(pane, "tsPurgeManager").PerformClick(), f =>
+                        {
+                            Item<CheckBox>(f, 1).Checked = true;
+                            Item<DateTimePicker>(f, 10).Value = new DateTime(2026, 3, 15); // the To date stays today
+                            Press(f, 1);
+                        });
+                    }
+                    finally { Thread.CurrentThread.CurrentCulture = culture; }
+                    Assert.Equal(new[] { "D4", "D6" }, Stored(data, "DocumentQueue.xml"));
                 });
             }
         }
