@@ -44,19 +44,15 @@ namespace LanteNo.Tests
                         f.Size = new Size(900, 520);
                     });
                     pane.UpdateOperatorPreferences();
-                    OpenSchedules(pane, (f, ctl, grid) =>
+                    Action<frmScheduleQueue, ReportScheduleQueue, AxReportControl> remembered = (f, ctl, grid) =>
                     {
                         Assert.False(grid.Columns.Find(5).Visible, "the removed column is back");
                         Assert.True(grid.Columns.Find(3).Visible);
                         Assert.Equal(new Size(900, 520), f.Size);
-                    });
-                    pane.UpdateOperatorPreferences();
+                    };
+                    OpenSchedules(pane, remembered);
                     QueuePane("ADMIN").UpdateOperatorPreferences(); // a session that did not open it
-                    OpenSchedules(QueuePane("ADMIN"), (f, ctl, grid) =>
-                    {
-                        Assert.False(grid.Columns.Find(5).Visible, "the removed column is back");
-                        Assert.Equal(new Size(900, 520), f.Size);
-                    });
+                    OpenSchedules(QueuePane("ADMIN"), remembered);
                 });
             }
         }
