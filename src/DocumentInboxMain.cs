@@ -17,7 +17,7 @@ namespace LanteNo
     {
         /// <summary>
         /// Static, so the AssemblyResolve handler added in each constructor attaches to the same
-        /// process-wide domain; every instance adds one more subscription.
+        /// process-wide domain; each constructor removes it first, so it is subscribed once.
         /// </summary>
         private static AppDomain currentDomain = AppDomain.CurrentDomain;
         XtremeReportControl.ReportControlGlobalSettings c_ReportControl = new XtremeReportControl.ReportControlGlobalSettingsClass();
@@ -38,6 +38,7 @@ namespace LanteNo
             InitializeComponent();
             // Lets SYSPROMA_WINUI be loaded from the ManagedAssemblies folder when normal probing
             // does not find it.
+            currentDomain.AssemblyResolve -= new ResolveEventHandler(currentDomain_AssemblyResolve);
             currentDomain.AssemblyResolve += new ResolveEventHandler(currentDomain_AssemblyResolve);
 	    }
 
@@ -116,6 +117,7 @@ namespace LanteNo
                         // Modal, so the Success message is returned only after the preview is
                         // closed.
                         frm.ShowDialog(this);
+                        frm.Dispose();
                         str = "<ReportInbox><Success>PDF version of report opened</Success></ReportInbox>";
                     }
                 }

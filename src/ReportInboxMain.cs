@@ -118,7 +118,7 @@ namespace LanteNo
         /// <summary>
         /// Parameter2 must be "server;login;password;integrated". The fourth part must parse as a
         /// bool, for example "true" or "False"; anything else throws, and the catch returns it as
-        /// SRS/Error.
+        /// SRS/Error. The company sent is the one this pane was last given.
         /// </summary>
         public string TestSQLConnection(string Parameter1, string Parameter2)
         {
@@ -132,7 +132,6 @@ namespace LanteNo
                 string userlogin = parms[1];
                 string password = parms[2];
                 bool integratedsecurity = Boolean.Parse(parms[3]);
-                CompanyId = parms[3];
 
                 client = new SYSPROSRSServer_Class();
                 string initresult = client.InitializeService(SRSServiceName, "");

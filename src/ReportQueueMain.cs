@@ -486,7 +486,7 @@ namespace LanteNo
             int nIndex = e.column.Index;
 
             // changing priority
-            if (nIndex == 7) ChangeReportPriority();
+            if (nIndex == 7) ChangeReportPriority(e.row);
         }
 
         #region Component Designer generated code
@@ -1113,6 +1113,9 @@ namespace LanteNo
                             case 7:
                                 aReportRecord.AddItem(HelperClass.getTranslation("Archiving",false));
                                 break;
+                            case 90:
+                                aReportRecord.AddItem(HelperClass.getTranslation("Preparing",false));
+                                break;
                             case 98:
                                 aReportRecord.AddItem(HelperClass.getTranslation(ReportQueueQuery.StatusDescription,false));
                                 break;
@@ -1522,10 +1525,12 @@ namespace LanteNo
                     }
                     
                     MessageBox.Show(aMessage, HelperClass.getTranslation(captionError,false), MessageBoxButtons.OK, MessageBoxIcon.Warning, MessageBoxDefaultButton.Button1);
+                    return;
                 }
 
-                // The selected rows are updated in place rather than re-queried. They show as
-                // requested now, status 0 "In Queue", with no priority and no links.
+                // Once the server accepted the re-run, the selected rows are updated in place rather
+                // than re-queried. They show as requested now, status 0 "In Queue", with no priority
+                // and no links.
                 foreach (XtremeReportControl.ReportRow xRow in ReportControlMain.SelectedRows)
                 {
                     xRow.Record[3].Value = System.DateTime.Now.ToString(); // the request date
@@ -1546,13 +1551,13 @@ namespace LanteNo
             }
         }
 
-        private void ChangeReportPriority()
+        private void ChangeReportPriority(XtremeReportControl.ReportRow xRow)
         {
             try
             {
-                // The first selected row is taken to be the row just edited.
-                String aReportGuid = Convert.ToString(ReportControlMain.SelectedRows[0].Record[0].Value);
-                int    aPriority   = System.Convert.ToInt32(ReportControlMain.SelectedRows[0].Record[7].Value);
+                // The row just edited, which need not be the first selected row.
+                String aReportGuid = Convert.ToString(xRow.Record[0].Value);
+                int    aPriority   = System.Convert.ToInt32(xRow.Record[7].Value);
 
                 String aResponse = this.client.UpdateReportPriority(OperatorCode, CompanyId, aReportGuid, aPriority);
 
@@ -1686,10 +1691,9 @@ namespace LanteNo
                 }
                 else
                 {
-                    // The location is read from the Location attribute of the ServerSide node. If
-                    // that attribute is missing, it is first created from the form's current
-                    // location.
-                    frmScheduleQueue.Location = this.getLocation(this.getLocationfromPreference(nServerSide, frmScheduleQueue.Location));
+                    // The location is read from the Location attribute of the ScheduleQueueForm
+                    // node, where it is stored after the dialog closes.
+                    frmScheduleQueue.Location = this.getLocation(this.getLocationfromPreference(xnScheduleQueueForm, frmScheduleQueue.Location));
                 }
 
                 // show the frmScheduleQueue
@@ -1719,6 +1723,7 @@ namespace LanteNo
                 xnScheduleQueueForm.Attributes.GetNamedItem("Size").Value = frmScheduleQueue.Size.ToString();
 
                 // clean up
+                frmScheduleQueue.Dispose();
                 frmScheduleQueue = null;
                 nServerSide = null;
                 xnScheduleQueueForm = null;
@@ -2060,6 +2065,7 @@ namespace LanteNo
                 // operator details.
                 frmPurgeManager afrmPurgeManager = new frmPurgeManager(this.client, this.OperatorCode, this.CompanyId, this.OperatorNetCode, this);
                 afrmPurgeManager.ShowDialog();
+                afrmPurgeManager.Dispose();
             }
             catch (Exception exWhat)
             {

@@ -878,6 +878,7 @@ namespace LanteNo
                 {
                     foreach (ReportRow Row in ReportControlMain.SelectedRows)
                     {
+                        if (!Row.GroupRow)
                             ReportControlMain.Records.RemoveAt(Row.Record.Index);
                     }
 
@@ -902,21 +903,20 @@ namespace LanteNo
                 if (ReportControlMain.Rows.Count > 0)
                 {
                     
-                    // Only rows currently shown are collected, so records hidden inside collapsed
-                    // or filtered groups are not included.
-                    foreach (ReportRow Row in ReportControlMain.Rows)
+                    // Every record is collected, including those hidden inside collapsed groups.
+                    foreach (ReportRecord Record in ReportControlMain.Records)
                     {
-                        if (!Row.GroupRow)
-                        {
-                            guids.Add(Row.Record[1].Value.ToString());
-                        }
+                        guids.Add(Record[1].Value.ToString());
                     }
 
                 }
 
-                // The server's reply is not checked here. The local list is cleared whatever the
-                // server returns.
-                client.DeleteSchdeduleStatus(OperatorCode, CompanyId, guids);
+                // An "ERROR" reply is raised as DeleteSchdeuleStatus does, and the list is kept.
+                string strRes = client.DeleteSchdeduleStatus(OperatorCode, CompanyId, guids);
+                if (strRes.StartsWith("ERROR"))
+                {
+                    throw new Exception(strRes.Substring(7));
+                }
 
                 ReportControlMain.Records.DeleteAll();
                 ReportControlMain.Populate();
@@ -963,7 +963,6 @@ namespace LanteNo
             catch (Exception ex)
             {
                 MessageBox.Show(ex.Message, HelperClass.getTranslation("Preview Report"), MessageBoxButtons.OK, MessageBoxIcon.Error);
-                throw ex;
             }
         }
 

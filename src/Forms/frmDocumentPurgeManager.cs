@@ -227,9 +227,10 @@ namespace LanteNo.Forms
 
             if (result == DialogResult.No || result == DialogResult.Cancel) return;
 
-            // Operators is emptied before each run so only the operator now shown in the grid is
-            // sent, not ones left from an earlier purge.
+            // Operators and status codes are emptied before each run so only the operator and
+            // status now shown in the grid are sent, not ones left from an earlier purge.
             srsPurgeManager.Operators.Clear();
+            srsPurgeManager.StatusCodesToDelete.Clear();
 
             Pane = StatusBar.FindPane(0);
             Pane.Text = HelperClass.getTranslation("Purging in progress...");
@@ -271,6 +272,14 @@ namespace LanteNo.Forms
                     // The server returns a new purge manager object that carries RowsDeleted, so
                     // the field is replaced with it and later runs build on the returned instance.
                     srsPurgeManager = client.PurgeDocumentQueue(OperatorCode, OperatorNetCode, CompanyId, srsPurgeManager);
+
+                    // A failure comes back in ErrorMessage: it is shown, and nothing is counted.
+                    if (!string.IsNullOrEmpty(srsPurgeManager.ErrorMessage))
+                    {
+                        Pane.Text = "";
+                        MessageBox.Show(srsPurgeManager.ErrorMessage, "Error on PurgeDocumentQueue", MessageBoxButtons.OK, MessageBoxIcon.Stop);
+                        return;
+                    }
 
                     // The singular wording is used only when exactly one row was removed. Zero
                     // uses the plural.
@@ -381,7 +390,7 @@ namespace LanteNo.Forms
                 this.CommandBars.GetClientRect(out L, out T, out R, out B);
                 // The grid fills the command bars' client area, less 28 pixels at the bottom for
                 // the status bar.
-                this.wndPropertyGrid.SetBounds(L, T, R - L, B - 28);
+                this.wndPropertyGrid.SetBounds(L, T, R - L, B - T - 28);
             }
             catch (Exception ex)
             {

@@ -212,9 +212,10 @@ namespace LanteNo.Forms
             { return; };
 
 
-            // Operators is cleared each run so an operator chosen in an earlier purge is not sent
-            // again.
+            // Operators and status codes are cleared each run so those chosen in an earlier purge
+            // are not sent again.
             srspurgmanager.Operators.Clear();
+            srspurgmanager.StatusCodesToDelete.Clear();
             Pane = StatusBar.FindPane(0);
             Pane.Text = HelperClass.getTranslation("Purging in progress...", false);
             try
@@ -252,6 +253,14 @@ namespace LanteNo.Forms
                    // The server returns the request object with results filled in. It replaces the
                    // local one, so RowsDeleted and the lists are read from the reply from here on.
                    srspurgmanager =  client.PurgeReportQueue(OperatorCode, OperatorNetCode, CompanyId, srspurgmanager);
+                   // A failure comes back in ErrorMessage: it is shown, and nothing is counted.
+                   if (!string.IsNullOrEmpty(srspurgmanager.ErrorMessage))
+                   {
+                       Pane.Text = "";
+                       MessageBox.Show(srspurgmanager.ErrorMessage, "Error on PurgeReportQueue",
+                       MessageBoxButtons.OK, MessageBoxIcon.Hand, MessageBoxDefaultButton.Button1);
+                       return;
+                   }
                    // Only exactly 1 takes the singular caption, so 0 shows as "0 records purged".
                    if (srspurgmanager.RowsDeleted == 1)
                    {Pane.Text = srspurgmanager.RowsDeleted.ToString() + " " +
@@ -260,9 +269,9 @@ namespace LanteNo.Forms
                    {Pane.Text = srspurgmanager.RowsDeleted.ToString() + " " +
                 HelperClass.getTranslation("records purged", false);}
                     Pane.RedrawPane();
-                    // The queue view is reloaded only after the server call returns, so it
-                    // reflects the rows just removed.
-                    reportQueueMain.QueryReportQueue();
+                    // The queue view, when this form was given one, is reloaded only after the
+                    // server call returns, so it reflects the rows just removed.
+                    if (reportQueueMain != null) reportQueueMain.QueryReportQueue();
                 }
                 else 
                 {Pane.Text = "0 " + HelperClass.getTranslation("records purged", false); }
@@ -349,9 +358,9 @@ namespace LanteNo.Forms
             {
                 int left, top, right, bottom;
                 CommandBars.GetClientRect(out left, out top, out right, out bottom);
-                // Width is right minus left, but height is bottom minus 28 without subtracting
-                // top. For example, top 30 and bottom 336 give a height of 308.
-                this.wndPropertyGrid.SetBounds(left, top, right - left, bottom - 28);
+                // Width is right minus left, height is bottom minus top less 28. For example,
+                // top 30 and bottom 336 give a height of 278.
+                this.wndPropertyGrid.SetBounds(left, top, right - left, bottom - top - 28);
             }
             catch (Exception ex)
             {

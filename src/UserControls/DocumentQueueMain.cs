@@ -238,6 +238,7 @@ namespace LanteNo.UserControls
             {
                 frmDocumentPurgeManager afrmDocumentPurgeManager = new frmDocumentPurgeManager(this.client, this.OperatorCode, this.CompanyId, this.OperatorNetCode, this);
                 afrmDocumentPurgeManager.ShowDialog();
+                afrmDocumentPurgeManager.Dispose();
             }
             catch (Exception exWhat)
             {

@@ -402,7 +402,6 @@ namespace SYSPROSRSServer
                     var rest = doc.Root.Elements(element).ToList();
                     foreach (XElement e in gone) removeFiles(dir, e, rest);
                     p.RowsDeleted = gone.Count;
-                    p.StatusCodesToDelete.Clear(); // the caller adds the codes again for its next purge
                 }
             }
             catch (Exception ex) { p.ErrorMessage = ex.Message; }

@@ -41,11 +41,11 @@ namespace LanteNo.Tests
         static ReportRecord Line(ReportQueueMain pane, string guid) { return Grid(pane).Records.Single(r => (string)r[0].Value == guid); }
 
         /// <summary>A click on the cell of the report's column showing item <paramref name="item"/>.</summary>
-        static void Click(ReportQueueMain pane, string guid, int item = 2, MouseButtons button = MouseButtons.Left)
+        static void Click(ReportQueueMain pane, string guid, int item = 2, MouseButtons button = MouseButtons.Left, Keys keys = Keys.None)
         {
             AxReportControl grid = Grid(pane);
             Rectangle cell = grid.CellBounds(grid.Rows.Single(r => r.Record == Line(pane, guid)), grid.Columns.Find(item));
-            grid.MouseAt(button, cell.X + 5, cell.Y + 5);
+            grid.MouseAt(button, cell.X + 5, cell.Y + 5, keys);
         }
 
         static void Press(ReportQueueMain pane, string item) { Ui.Get<ToolStripItem>(pane, item).PerformClick(); }
@@ -114,6 +114,7 @@ namespace LanteNo.Tests
                         Press(pane, "tiRefresh");
                         Assert.Equal(byStatus[i], shown());
                     }
+                    Assert.Equal("Preparing", Line(pane, "T5")[5].Value); // status 90
                     data.Write("ReportQueue.xml", Queue(R("NEW", 0), R("T1", 3, "today-1")));
                     Grid(pane).KeyAt(Keys.F5);
                     Assert.Equal("NEW,T1", shown());
@@ -179,6 +180,7 @@ namespace LanteNo.Tests
                     Click(pane, "C2", 2, MouseButtons.Right);
                     Press(pane, "cmReRunReport");
                     Assert.Equal("98", Stored(data, "C2", "Status"));
+                    Assert.Equal("98", Convert.ToString(Line(pane, "C2")[4].Value)); // still shown as it was
                     Assert.Equal(new[] { "Unable to Re-run Report: Report requires input selections." }, Ui.Messages);
                 });
             }
@@ -199,6 +201,9 @@ namespace LanteNo.Tests
                     Assert.True(editing(pane));
                     ((ComboBox)Grid(pane).Controls["inplaceEdit"]).SelectedIndex = 2; // High
                     Assert.Equal("9", Stored(data, "P1", "Priority"));
+                    Click(pane, "P3", 7, MouseButtons.Left, Keys.Control); // P1 stays selected
+                    ((ComboBox)Grid(pane).Controls["inplaceEdit"]).SelectedIndex = 2;
+                    Assert.Equal("9", Stored(data, "P3", "Priority"));
                     Click(pane, "P2", 7);
                     Assert.False(editing(pane)); // completed
                     Assert.Empty(Ui.Messages);

@@ -108,6 +108,17 @@ namespace LanteNo.Tests
                     grid.KeyAt(Keys.Delete);
                     Assert.Equal(new[] { "Monthly debtors" }, Texts(grid, 3));
                     Assert.Equal(new[] { "S2", "S9", "S4" }, Stored(data, "ScheduleQueue.xml"));
+
+                    // a range selected in a grouped list holds group rows, which are not deleted
+                    data.Write("ScheduleQueue.xml", Schedules);
+                    Ui.Get<ToolStripButton>(ctl, "btnRefresh").PerformClick();
+                    Ui.ColumnMenu(ctl, 6, "mnuGroupByThisField");
+                    Click(grid, 1, 3);
+                    Click(grid, 3, 3, MouseButtons.Left, false, Keys.Shift);
+                    Ui.Get<ToolStripButton>(ctl, "btnDelete").PerformClick();
+                    Assert.Empty(Ui.Messages.Skip(1));
+                    Assert.Equal(new[] { "S3", "S4" }, Stored(data, "ScheduleQueue.xml"));
+                    Assert.Equal(new[] { "Monthly debtors" }, grid.Rows.Where(r => !r.GroupRow).Select(r => (string)r.Record[3].Value));
                 }));
             }
         }
@@ -120,7 +131,9 @@ namespace LanteNo.Tests
                 data.Write("ScheduleQueue.xml", Schedules);
                 Ui.Run(() => OpenSchedules(QueuePane("ADMIN"), (f, ctl, grid) =>
                 {
-                    Click(grid, 0, 3);
+                    Ui.ColumnMenu(ctl, 6, "mnuGroupByThisField");
+                    Click(grid, 0, 3, MouseButtons.Left, true); // collapses the first group
+                    Assert.Equal(5, grid.Rows.Count);
                     Ui.Get<ToolStripButton>(ctl, "btnDeleteAll").PerformClick();
                     Assert.Equal(0, grid.Rows.Count);
                     Assert.Equal(new[] { "S4" }, Stored(data, "ScheduleQueue.xml"));
@@ -148,6 +161,11 @@ namespace LanteNo.Tests
                     Ui.Pump(1000);
                     Assert.False(File.Exists(unfinished) || File.Exists(pdf), "a preview was opened");
                     Assert.Empty(Ui.Messages);
+
+                    File.Delete(Path.Combine(data.Company, "Schedules", "S1.pdf"));
+                    data.Write("Schedules/S1.pdf", "%PDF-1.4"); // not executable: opening it fails
+                    Click(grid, 0, 3, MouseButtons.Left, true);
+                    Assert.Single(Ui.Messages, m => m.StartsWith("Preview Report: "));
                 }));
             }
         }
@@ -216,9 +234,32 @@ namespace LanteNo.Tests
                         Assert.Equal("2 records purged", Status(f));
                         Assert.Equal(new[] { "R3", "R4", "R5" }, Stored(data, "ReportQueue.xml"));
                         Assert.Equal(2, queue.Records.Count);
+
+                        Item<CheckBox>(f, 1).Checked = Item<CheckBox>(f, 2).Checked = false;
+                        Choose(Item<ComboBox>(f, 13), "In Queue");
+                        Press(f, 1); // sends this status only, not Completed as well
+                        Assert.Equal(new[] { "R4", "R5" }, Stored(data, "ReportQueue.xml"));
+
+                        Ui.Messages.Clear();
+                        data.Write("ReportQueue.xml", "<ReportQueue>");
+                        Press(f, 1);
+                        Assert.Equal("", Status(f));
+                        Assert.Contains(Ui.Messages, m => m.StartsWith("Error on PurgeReportQueue: "));
                         Press(f, 2);
                     });
                     Assert.Contains(Ui.Messages, m => m.Contains("Ok to start purge?"));
+
+                    data.Write("ReportQueue.xml", "<ReportQueue><Report Guid='R6' Operator='ADMIN' RequestDate='today' Status='0'/></ReportQueue>");
+                    SYSPROSRSServer.SYSPROSRSServer_Class client = new SYSPROSRSServer.SYSPROSRSServer_Class();
+                    client.InitializeService("TEST", "");
+                    frmPurgeManager alone = new frmPurgeManager(client, "ADMIN", "0", "NET01"); // with no queue to refresh
+                    Modal<frmPurgeManager>(() => alone.ShowDialog(), f =>
+                    {
+                        Item<CheckBox>(f, 3).Checked = true;
+                        Choose(Item<ComboBox>(f, 13), "In Queue");
+                        Press(f, 1);
+                        Assert.Equal("1 record purged", Status(f));
+                    });
                 });
             }
         }
@@ -271,6 +312,22 @@ namespace LanteNo.Tests
                     }
                     finally { Thread.CurrentThread.CurrentCulture = culture; }
                     Assert.Equal(new[] { "D4", "D6" }, Stored(data, "DocumentQueue.xml"));
+
+                    data.Write("DocumentQueue.xml", "<DocumentQueue>" +
+                        "<Document Guid='D7' Folder='F7' Operator='ADMIN' RequestDate='today' Status='99'/>" +
+                        "<Document Guid='D8' Folder='F8' Operator='ADMIN' RequestDate='today' Status='0'/>" +
+                        "<Document Guid='D9' Folder='F9' Operator='SMITH' RequestDate='today' Status='98'/></DocumentQueue>");
+                    Modal<frmDocumentPurgeManager>(() => Ui.Get<ToolStripButton>(pane, "tsPurgeManager").PerformClick(), f =>
+                    {
+                        Item<CheckBox>(f, 2).Checked = Item<CheckBox>(f, 3).Checked = true;
+                        Choose(Item<ComboBox>(f, 12), "ADMIN");
+                        Choose(Item<ComboBox>(f, 13), "Failed");
+                        Press(f, 1);
+                        Item<CheckBox>(f, 2).Checked = false;
+                        Choose(Item<ComboBox>(f, 13), "In Queue");
+                        Press(f, 1); // sends this status only, not Failed as well
+                        Assert.Equal(new[] { "D7", "D9" }, Stored(data, "DocumentQueue.xml"));
+                    });
                 });
             }
         }
@@ -312,10 +369,10 @@ namespace LanteNo.Tests
 
         static AxReportControl Grid(Control control) { return Ui.Get<AxReportControl>(control, "ReportControlMain"); }
 
-        static void Click(AxReportControl grid, int row, int item, MouseButtons button = MouseButtons.Left, bool doubleClick = false)
+        static void Click(AxReportControl grid, int row, int item, MouseButtons button = MouseButtons.Left, bool doubleClick = false, Keys keys = Keys.None)
         {
             Rectangle r = grid.CellBounds(grid.Rows[row], grid.Columns.Find(item));
-            grid.MouseAt(button, r.X + 5, r.Y + r.Height / 2, Keys.None, doubleClick);
+            grid.MouseAt(button, r.X + 5, r.Y + r.Height / 2, keys, doubleClick);
         }
 
         static string[] Texts(AxReportControl grid, int item)
