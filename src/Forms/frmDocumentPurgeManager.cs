@@ -390,7 +390,7 @@ namespace LanteNo.Forms
                 this.CommandBars.GetClientRect(out L, out T, out R, out B);
                 // The grid fills the command bars' client area, less 28 pixels at the bottom for
                 // the status bar.
-                this.wndPropertyGrid.SetBounds(L, T, R - L, B - T - 28);
+                this.wndPropertyGrid.SetBounds(L, T, R - L, B - 28);
             }
             catch (Exception ex)
             {

@@ -358,9 +358,9 @@ namespace LanteNo.Forms
             {
                 int left, top, right, bottom;
                 CommandBars.GetClientRect(out left, out top, out right, out bottom);
-                // Width is right minus left, height is bottom minus top less 28. For example,
-                // top 30 and bottom 336 give a height of 278.
-                this.wndPropertyGrid.SetBounds(left, top, right - left, bottom - top - 28);
+                // Width is right minus left, but height is bottom minus 28 without subtracting
+                // top. For example, top 30 and bottom 336 give a height of 308.
+                this.wndPropertyGrid.SetBounds(left, top, right - left, bottom - 28);
             }
             catch (Exception ex)
             {
