@@ -1530,9 +1530,10 @@ namespace LanteNo
 
                 // Once the server accepted the re-run, the selected rows are updated in place rather
                 // than re-queried. They show as requested now, status 0 "In Queue", with no priority
-                // and no links.
+                // and no links. Group rows have no record and are skipped.
                 foreach (XtremeReportControl.ReportRow xRow in ReportControlMain.SelectedRows)
                 {
+                    if (xRow.GroupRow) continue;
                     xRow.Record[3].Value = System.DateTime.Now.ToString(); // the request date
                     xRow.Record[4].Value = "0"; // inqueue
                     xRow.Record[5].Value = HelperClass.getTranslation("In Queue",false); // status inqueue

@@ -182,6 +182,13 @@ namespace LanteNo.Tests
                     Assert.Equal("98", Stored(data, "C2", "Status"));
                     Assert.Equal("98", Convert.ToString(Line(pane, "C2")[4].Value)); // still shown as it was
                     Assert.Equal(new[] { "Unable to Re-run Report: Report requires input selections." }, Ui.Messages);
+
+                    Ui.ColumnMenu(pane, 5, "mnuGroupByThisField"); // C1 with its group row selected
+                    ReportRow group = Grid(pane).Rows.TakeWhile(r => r.Record != Line(pane, "C1")).Last();
+                    Grid(pane).MouseAt(MouseButtons.Left, 40, Grid(pane).CellBounds(group, null).Y + 5);
+                    Click(pane, "C1", 2, MouseButtons.Left, Keys.Shift);
+                    Press(pane, "tsReRunReport");
+                    Assert.Equal("In Queue", Line(pane, "C1")[5].Value);
                 });
             }
         }
