@@ -90,7 +90,7 @@ namespace LanteNo
             InitializeComponent();
         }
 
-        private void ReportQueueMain_Load(object sender, EventArgs e)
+        private void ReportScheduleQueue_Load(object sender, EventArgs e)
         {
             try
             {
@@ -1557,7 +1557,7 @@ namespace LanteNo
             this.Controls.Add(this.panelMain);
             this.Name = "ReportScheduleQueue";
             this.Size = new System.Drawing.Size(700, 411);
-            this.Load += new System.EventHandler(this.ReportQueueMain_Load);
+            this.Load += new System.EventHandler(this.ReportScheduleQueue_Load);
             this.panelMain.ResumeLayout(false);
             this.panelMain.PerformLayout();
             this.toolStrip1.ResumeLayout(false);

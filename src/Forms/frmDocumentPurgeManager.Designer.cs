@@ -83,7 +83,7 @@ namespace LanteNo.Forms
             this.Name = "frmDocumentPurgeManager";
             this.StartPosition = System.Windows.Forms.FormStartPosition.CenterParent;
             this.Text = "Purge Manager";
-            this.Load += new System.EventHandler(this.frmPurgeManager_Load);
+            this.Load += new System.EventHandler(this.frmDocumentPurgeManager_Load);
             ((System.ComponentModel.ISupportInitialize)(this.CommandBars)).EndInit();
             ((System.ComponentModel.ISupportInitialize)(this.wndPropertyGrid)).EndInit();
             ((System.ComponentModel.ISupportInitialize)(this.axImageManager1)).EndInit();

@@ -33,8 +33,8 @@ namespace LanteNo.Forms
 
         DocumentQueueMain documentQueueMain;
 
-        private CommandBar SimultorToolBar;
-        private CommandBarButton cmdRecordInCMS;
+        private CommandBar PurgeToolBar;
+        private CommandBarButton cmdToolBarButton;
         XtremeCommandBars.StatusBar StatusBar;
         StatusBarPane Pane;
 
@@ -67,7 +67,7 @@ namespace LanteNo.Forms
 
         #region Form events
 
-        private void frmPurgeManager_Load(object sender, EventArgs e)
+        private void frmDocumentPurgeManager_Load(object sender, EventArgs e)
         {
             try
             {
@@ -119,24 +119,24 @@ namespace LanteNo.Forms
 
                 // This toolbar holds the Purge and Close buttons, and the Execute handler tells
                 // them apart by id.
-                this.SimultorToolBar = this.CommandBars.Add("SaveForToolbar", XTPBarPosition.xtpBarTop);
-                this.SimultorToolBar.EnableDocking(XTPToolBarFlags.xtpFlagStretched);
+                this.PurgeToolBar = this.CommandBars.Add("SaveForToolbar", XTPBarPosition.xtpBarTop);
+                this.PurgeToolBar.EnableDocking(XTPToolBarFlags.xtpFlagStretched);
 
-                this.SimultorToolBar.DefaultButtonStyle = XTPButtonStyle.xtpButtonIconAndCaption;
-                this.SimultorToolBar.Visible = true;
+                this.PurgeToolBar.DefaultButtonStyle = XTPButtonStyle.xtpButtonIconAndCaption;
+                this.PurgeToolBar.Visible = true;
 
                 //Purge button
-                this.cmdRecordInCMS = (CommandBarButton)SimultorToolBar.Controls.Add(XTPControlType.xtpControlButton, 1, HelperClass.getTranslation("&Purge", true), -1, false);
-                this.cmdRecordInCMS.BeginGroup = true;
-                this.cmdRecordInCMS.Style = XTPButtonStyle.xtpButtonIconAndCaption;
-                this.cmdRecordInCMS.IconId = 2;
-                this.cmdRecordInCMS.TooltipText = HelperClass.getTranslation("&Purge", true);
+                this.cmdToolBarButton = (CommandBarButton)PurgeToolBar.Controls.Add(XTPControlType.xtpControlButton, 1, HelperClass.getTranslation("&Purge", true), -1, false);
+                this.cmdToolBarButton.BeginGroup = true;
+                this.cmdToolBarButton.Style = XTPButtonStyle.xtpButtonIconAndCaption;
+                this.cmdToolBarButton.IconId = 2;
+                this.cmdToolBarButton.TooltipText = HelperClass.getTranslation("&Purge", true);
 
                 //Close button
-                this.cmdRecordInCMS = (CommandBarButton)SimultorToolBar.Controls.Add(XTPControlType.xtpControlButton, 2, HelperClass.getTranslation("&Close", true), -1, false);
-                this.cmdRecordInCMS.BeginGroup = true;
-                this.cmdRecordInCMS.Style = XTPButtonStyle.xtpButtonCaption;
-                this.cmdRecordInCMS.TooltipText = HelperClass.getTranslation("&Close", true);
+                this.cmdToolBarButton = (CommandBarButton)PurgeToolBar.Controls.Add(XTPControlType.xtpControlButton, 2, HelperClass.getTranslation("&Close", true), -1, false);
+                this.cmdToolBarButton.BeginGroup = true;
+                this.cmdToolBarButton.Style = XTPButtonStyle.xtpButtonCaption;
+                this.cmdToolBarButton.TooltipText = HelperClass.getTranslation("&Close", true);
 
                 this.CommandBars.Refresh();
             }

@@ -52,10 +52,10 @@ namespace LanteNo.Forms
             InitializeComponent();
         }
         private SRSPurgeManager srspurgmanager { get; set; }
-        private CommandBarButton cmdRecordInCMS;
+        private CommandBarButton cmdToolBarButton;
         public PropertyGridGlobalSettings p_PropertyGrid = new PropertyGridGlobalSettingsClass();
         public CommandBarsGlobalSettings C_CommandBar = new CommandBarsGlobalSettingsClass();
-        private CommandBar SimultorToolBar;
+        private CommandBar PurgeToolBar;
         private string OperatorCode = string.Empty;
         private string OperatorNetCode = string.Empty;
         private string CompanyId = string.Empty;
@@ -102,29 +102,29 @@ namespace LanteNo.Forms
                 CommandBars.ActiveMenuBar.ShowExpandButton = false;
                 // IconId values on the buttons refer to icons held by axImageManager1.
                 CommandBars.Icons = this.axImageManager1.Icons;
-                this.SimultorToolBar = CommandBars.Add("SaveForToolbar", 
+                this.PurgeToolBar = CommandBars.Add("SaveForToolbar", 
                     XTPBarPosition.xtpBarTop);
-                this.SimultorToolBar.EnableDocking(XTPToolBarFlags.xtpFlagStretched);
-                this.SimultorToolBar.DefaultButtonStyle = 
+                this.PurgeToolBar.EnableDocking(XTPToolBarFlags.xtpFlagStretched);
+                this.PurgeToolBar.DefaultButtonStyle = 
                     XTPButtonStyle.xtpButtonIconAndText;
-                this.SimultorToolBar.Visible = true;
+                this.PurgeToolBar.Visible = true;
 
                 // The same field is reused for both buttons and ends up holding the Close button.
                 // Buttons are told apart by id in CommandBars_Execute.
-                this.cmdRecordInCMS = 
-                    (CommandBarButton)this.SimultorToolBar.Controls.Add(
+                this.cmdToolBarButton = 
+                    (CommandBarButton)this.PurgeToolBar.Controls.Add(
                     XTPControlType.xtpControlButton, 1, HelperClass.getTranslation("&Purge", true), -1, false);
-                this.cmdRecordInCMS.BeginGroup = true;
-                this.cmdRecordInCMS.Style = XTPButtonStyle.xtpButtonIconAndText;
-                this.cmdRecordInCMS.IconId = 2;
-                this.cmdRecordInCMS.TooltipText = HelperClass.getTranslation("&Purge", true);
+                this.cmdToolBarButton.BeginGroup = true;
+                this.cmdToolBarButton.Style = XTPButtonStyle.xtpButtonIconAndText;
+                this.cmdToolBarButton.IconId = 2;
+                this.cmdToolBarButton.TooltipText = HelperClass.getTranslation("&Purge", true);
 
-                this.cmdRecordInCMS =
-                (CommandBarButton)this.SimultorToolBar.Controls.Add(
+                this.cmdToolBarButton =
+                (CommandBarButton)this.PurgeToolBar.Controls.Add(
                 XTPControlType.xtpControlButton, 2, HelperClass.getTranslation("&Close", true), -1, false);
-                this.cmdRecordInCMS.BeginGroup = true;
-                this.cmdRecordInCMS.Style = XTPButtonStyle.xtpButtonCaption;
-                this.cmdRecordInCMS.TooltipText = HelperClass.getTranslation("&Close", true);
+                this.cmdToolBarButton.BeginGroup = true;
+                this.cmdToolBarButton.Style = XTPButtonStyle.xtpButtonCaption;
+                this.cmdToolBarButton.TooltipText = HelperClass.getTranslation("&Close", true);
                 CommandBars.Refresh();
             }
             catch (Exception ex)
