@@ -1262,9 +1262,9 @@ namespace LanteNo
 
                 // export ext
                 nIndex = nIndex + 1;
-                XtremeReportControl.ReportColumn column0Hidden = ReportControlMain.Columns.Add(nIndex, HelperClass.getTranslation("Export extension", false), 100, true);
-                column0Hidden.Visible = false;
-                column0Hidden.Editable = false;
+                XtremeReportControl.ReportColumn column1 = ReportControlMain.Columns.Add(nIndex, HelperClass.getTranslation("Export extension", false), 100, true);
+                column1.Visible = false;
+                column1.Editable = false;
 
                 nIndex = nIndex + 1;
                 ReportControlMain.Columns.Add(nIndex, HelperClass.getTranslation("Report name", false), 150, true).Editable = false;
@@ -1317,10 +1317,10 @@ namespace LanteNo
                 column10.Visible = false;
 
                 nIndex = nIndex + 1;
-                XtremeReportControl.ReportColumn aColumn = ReportControlMain.Columns.Add(nIndex, HelperClass.getTranslation("Operator", false), 50, true);
-                aColumn.Alignment = XTPColumnAlignment.xtpAlignmentLeft;
-                aColumn.Editable = false;
-                aColumn.Visible = false;
+                XtremeReportControl.ReportColumn column11 = ReportControlMain.Columns.Add(nIndex, HelperClass.getTranslation("Operator", false), 50, true);
+                column11.Alignment = XTPColumnAlignment.xtpAlignmentLeft;
+                column11.Editable = false;
+                column11.Visible = false;
 
                 ColumnsAdded = true;
 

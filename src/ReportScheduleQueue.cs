@@ -594,13 +594,13 @@ namespace LanteNo
                     // example "guid;company;name;PDF".
                     if (s.Status == (int)SRSScheduleQueueQuery.Statuses.Completed)
                     {
-                        string ReportGuid = s.Guid + ";" + CompanyId + ";" + s.ReportName + ";" + "PDF";
+                        string ReportTag = s.Guid + ";" + CompanyId + ";" + s.ReportName + ";" + "PDF";
 
                         ReportRecordItem item1 = Record.AddItem(HelperClass.getTranslation("View report"));
 
                         item1.Caption = HelperClass.getTranslation("View report");
                         item1.Tooltip = HelperClass.getTranslation("View the completed report");  
-                        item1.Tag = ReportGuid;
+                        item1.Tag = ReportTag;
                         // The link covers the whole caption, from position 0 to its length, so any
                         // click on the text fires HyperlinkClick.
                         item1.Hyperlinks.AddHyperlink(0, item1.Caption.Length);
@@ -610,12 +610,12 @@ namespace LanteNo
                         // plain caption with no tag and no link.
                         if (!string.IsNullOrEmpty(s.ExportExt))
                         {
-                            ReportGuid = s.Guid + ";" + CompanyId + ";" + s.ReportName + ";" + s.ExportExt;
+                            ReportTag = s.Guid + ";" + CompanyId + ";" + s.ReportName + ";" + s.ExportExt;
 
                             ReportRecordItem item = Record.AddItem(HelperClass.getTranslation("View"));
                             item.Caption = HelperClass.getTranslation("View");
                             item.Tooltip = HelperClass.getTranslation("View the exported report");
-                            item.Tag = ReportGuid;
+                            item.Tag = ReportTag;
                             item.Hyperlinks.AddHyperlink(0, item.Caption.Length);
                         }
                         else
@@ -661,63 +661,63 @@ namespace LanteNo
                 int c = 0;
 
                 //Guid - this is used to gain acces to the status file on the server when clicking on report link to preview.
-                ReportColumn Colunm1 = ReportControlMain.Columns.Add(c, HelperClass.getTranslation("Guid"), 100, true);
-                Colunm1.Visible = false;
+                ReportColumn colGuid = ReportControlMain.Columns.Add(c, HelperClass.getTranslation("Guid"), 100, true);
+                colGuid.Visible = false;
                 // Both Guid columns are kept out of the field chooser so users cannot bring them
                 // back, because they exist only to locate files on the server.
-                Colunm1.ShowInFieldChooser = false;
-                Colunm1.Editable = false;
+                colGuid.ShowInFieldChooser = false;
+                colGuid.Editable = false;
                 c++;
 
                 //Report Guid - this is used to gain access to report file on the server when clicking on report link to preview.
-                ReportColumn Colunm2 = ReportControlMain.Columns.Add(c, HelperClass.getTranslation("Report Guid"), 100, true);
-                Colunm2.Visible = false;
-                Colunm2.ShowInFieldChooser = false;
-                Colunm2.Editable = false;
+                ReportColumn colReportGuid = ReportControlMain.Columns.Add(c, HelperClass.getTranslation("Report Guid"), 100, true);
+                colReportGuid.Visible = false;
+                colReportGuid.ShowInFieldChooser = false;
+                colReportGuid.Editable = false;
                 c++;
 
                 //Schedule Id
-                ReportColumn Colunm3 = ReportControlMain.Columns.Add(c, HelperClass.getTranslation("Schedule Id"), 100, true);
-                Colunm3.Visible = false;
-                Colunm3.Editable = false;
+                ReportColumn colScheduleId = ReportControlMain.Columns.Add(c, HelperClass.getTranslation("Schedule Id"), 100, true);
+                colScheduleId.Visible = false;
+                colScheduleId.Editable = false;
                 c++;
 
                 //Subject
-                ReportColumn Colunm4 = ReportControlMain.Columns.Add(c, HelperClass.getTranslation("Subject"), 150, true);
-                Colunm4.Editable = false;
+                ReportColumn colSubject = ReportControlMain.Columns.Add(c, HelperClass.getTranslation("Subject"), 150, true);
+                colSubject.Editable = false;
                 c++;
 
 
                 //Completed Time
-                ReportColumn Colunm5 = ReportControlMain.Columns.Add(c, HelperClass.getTranslation("Run date"), 100, true);
-                Colunm5.Visible = false;
-                Colunm5.Editable = false;
+                ReportColumn colRunDate = ReportControlMain.Columns.Add(c, HelperClass.getTranslation("Run date"), 100, true);
+                colRunDate.Visible = false;
+                colRunDate.Editable = false;
                 c++;
 
                 //Report name
-                ReportColumn Colunm7 = ReportControlMain.Columns.Add(c, HelperClass.getTranslation("Report name"), 100, true);
-                Colunm7.Alignment = XTPColumnAlignment.xtpAlignmentLeft;
-                Colunm7.Editable = false;
+                ReportColumn colReportName = ReportControlMain.Columns.Add(c, HelperClass.getTranslation("Report name"), 100, true);
+                colReportName.Alignment = XTPColumnAlignment.xtpAlignmentLeft;
+                colReportName.Editable = false;
                 c++;
 
 
                 //Status
-                ReportColumn Colunm8 = ReportControlMain.Columns.Add(c, HelperClass.getTranslation("Status"), 150, true);
-                Colunm8.Editable = false;
+                ReportColumn colStatus = ReportControlMain.Columns.Add(c, HelperClass.getTranslation("Status"), 150, true);
+                colStatus.Editable = false;
                 c++;
 
                 //Report
-                ReportColumn Column5 = ReportControlMain.Columns.Add(c, HelperClass.getTranslation("Report"), 100, true);
+                ReportColumn colReport = ReportControlMain.Columns.Add(c, HelperClass.getTranslation("Report"), 100, true);
                 // The two link columns cannot be removed, so a completed report can always be
                 // opened from the list.
-                Column5.AllowRemove = false;
-                Column5.Editable = false;
+                colReport.AllowRemove = false;
+                colReport.Editable = false;
                 c++;
 
                 //Exported
-                ReportColumn AddColumn = ReportControlMain.Columns.Add(c, HelperClass.getTranslation("Exported Report"), 80, true);
-                AddColumn.AllowRemove = false;
-                AddColumn.Editable = false;
+                ReportColumn colExportedReport = ReportControlMain.Columns.Add(c, HelperClass.getTranslation("Exported Report"), 80, true);
+                colExportedReport.AllowRemove = false;
+                colExportedReport.Editable = false;
 
                 // This is set before preferences are loaded, so a failure while loading them does
                 // not cause the columns to be added twice.
