@@ -133,9 +133,8 @@ namespace LanteNo
         { 
             try
             {
-                int count = 0;
                 // The column is hidden and read-only, so it holds data without being shown.
-                XtremeReportControl.ReportColumn colName = ReportControlMain.Columns.Add(count, Classes.HelperClass.getTranslation("Report Name", false), 300, true);
+                XtremeReportControl.ReportColumn colName = ReportControlMain.Columns.Add(0, Classes.HelperClass.getTranslation("Report Name", false), 300, true);
                 colName.Visible = false;
                 colName.Editable = false;
             }

@@ -175,9 +175,8 @@ namespace LanteNo
         {
             try
             {
-                int colindex = 0;
                 XtremeReportControl.ReportColumn colreportname;
-                colreportname = this.ReportControlMain.Columns.Add(colindex, Classes.HelperClass.getTranslation("Report Name", false), 300, true);
+                colreportname = this.ReportControlMain.Columns.Add(0, Classes.HelperClass.getTranslation("Report Name", false), 300, true);
                 colreportname.Visible = false;
                 colreportname.Editable = false;
             }

@@ -188,7 +188,7 @@ namespace LanteNo
                 // The position is stored relative to this control by adding the report control's
                 // own offset, because ColumnPopup is shown relative to this control. This
                 // assignment replaces the two values set just above.
-                CurrentMousePosition = new Point(e.x + System.Convert.ToInt32(this.ReportControlMain.Left), e.y + ReportControlMain.Top);
+                CurrentMousePosition = new Point(e.x + ReportControlMain.Left, e.y + ReportControlMain.Top);
             }
             catch (Exception) { }
         }
@@ -301,18 +301,18 @@ namespace LanteNo
         private void ReportControlMain_KeyDownEvent(object sender, AxXtremeReportControl._DReportControlEvents_KeyDownEvent e)
         {
             // refresh the queue if F5 is pressed
-            if (e.keyCode == 116)
+            if (e.keyCode == (int)Keys.F5)
             {
                 QueryReportQueue();
             }
             //delete the selected report if DELETE is pressed
-            if (e.keyCode == 46)
+            if (e.keyCode == (int)Keys.Delete)
             {
                 DeleteReportFromQueue();
             }
 
             //close the queue
-            if (e.keyCode == 3 || e.keyCode == 27)
+            if (e.keyCode == (int)Keys.Cancel || e.keyCode == (int)Keys.Escape)
             {
                 ((Form)this.TopLevelControl).Close();
             }
@@ -452,8 +452,7 @@ namespace LanteNo
                     pwindow.Y = pwindow.Y - 60;
                     afrmFieldChooser.Location = pwindow;
                     afrmFieldChooser.Show();
-                    XtremeReportControl.FieldChooser r = (XtremeReportControl.FieldChooser)(afrmFieldChooser.wndFieldChooser.GetOcx());
-                    ReportControlMain.FieldChooser = r;
+                    ReportControlMain.FieldChooser = (XtremeReportControl.FieldChooser)(afrmFieldChooser.wndFieldChooser.GetOcx());
                 }
                 else if (afrmFieldChooser.Visible)
                 {
@@ -467,8 +466,7 @@ namespace LanteNo
                     pwindow.Y = pwindow.Y - 60;
                     afrmFieldChooser.Location = pwindow;
                     afrmFieldChooser.Show();
-                    XtremeReportControl.FieldChooser r = (XtremeReportControl.FieldChooser)(afrmFieldChooser.wndFieldChooser.GetOcx());
-                    ReportControlMain.FieldChooser = r;
+                    ReportControlMain.FieldChooser = (XtremeReportControl.FieldChooser)(afrmFieldChooser.wndFieldChooser.GetOcx());
                 }
                 afrmFieldChooser.StartPosition = FormStartPosition.CenterParent;
                 afrmFieldChooser.BringToFront();
@@ -483,10 +481,8 @@ namespace LanteNo
 
         private void ReportControlMain_ValueChanged(object sender, AxXtremeReportControl._DReportControlEvents_ValueChangedEvent e)
         {
-            int nIndex = e.column.Index;
-
             // changing priority
-            if (nIndex == 7) ChangeReportPriority(e.row);
+            if (e.column.Index == 7) ChangeReportPriority(e.row);
         }
 
         #region Component Designer generated code
@@ -1196,7 +1192,7 @@ namespace LanteNo
                         // Completed reports the operator has not yet opened are shown in bold
                         // across every column. The hyperlink handler clears the bold once the
                         // report is opened.
-                        if (((int)ReportQueueQuery.Viewed == 0) && ((int)(ReportQueueQuery.Status) == 99))
+                        if ((ReportQueueQuery.Viewed == 0) && (ReportQueueQuery.Status == 99))
                         {
                             for (int i = 0; i < ReportControlMain.Columns.Count; i++)
                             {
@@ -1423,9 +1419,6 @@ namespace LanteNo
 
         private void GetOperatorPreferencces()
         {
-            String l_preference;
-            l_preference = String.Empty;
-
             try
             {
                 xmlPreference = new System.Xml.XmlDocument();
@@ -1463,7 +1456,6 @@ namespace LanteNo
         {
             try
             {
-                String aActivities = String.Empty;
                 xmlActivity = new System.Xml.XmlDocument();
                 xmlActivity.LoadXml(client.QueryOperatorActivity(OperatorCode, OperatorNetCode, CompanyId));
 
@@ -1535,7 +1527,7 @@ namespace LanteNo
                 {
                     if (xRow.GroupRow) continue;
                     xRow.Record[3].Value = System.DateTime.Now.ToString(); // the request date
-                    xRow.Record[4].Value = "0"; // inqueue
+                    xRow.Record[4].Value = STATUS_IN_QUEUE;
                     xRow.Record[5].Value = HelperClass.getTranslation("In Queue",false); // status inqueue
                     xRow.Record[7].Value = "";
                     xRow.Record[8].Value = xRow.Record[9].Value = HelperClass.getTranslation("Not available",false);
@@ -1664,16 +1656,13 @@ namespace LanteNo
 
                 // call the frmScheduleQueue window to show
                 // based on the settings found in the operpref node;if they're not found the default sizes and locations are used
-                String aSizeString;
-                String aLocationString;
                 // On first use the form's default size and location are recorded. Later calls
                 // restore the stored values instead. Both attributes therefore exist when they are
                 // updated after the dialog closes.
                 if (xnScheduleQueueForm.Attributes.GetNamedItem("Size") == null)
                 {
                     System.Xml.XmlAttribute aSizeAttribute = this.xmlPreference.CreateAttribute("Size");
-                    aSizeString = frmScheduleQueue.Size.ToString();
-                    aSizeAttribute.Value = aSizeString;
+                    aSizeAttribute.Value = frmScheduleQueue.Size.ToString();
                     xnScheduleQueueForm.Attributes.Append(aSizeAttribute);
                     aSizeAttribute = null;
                 }
@@ -1685,8 +1674,7 @@ namespace LanteNo
                 if (xnScheduleQueueForm.Attributes.GetNamedItem("Location") == null)
                 {
                     System.Xml.XmlAttribute aLocationAttribute = this.xmlPreference.CreateAttribute("Location");
-                    aLocationString = frmScheduleQueue.Location.ToString();
-                    aLocationAttribute.Value = aLocationString;
+                    aLocationAttribute.Value = frmScheduleQueue.Location.ToString();
                     xnScheduleQueueForm.Attributes.Append(aLocationAttribute);
                     aLocationAttribute = null;
                 }
@@ -1776,9 +1764,7 @@ namespace LanteNo
                 if (schedulerNode.Attributes.GetNamedItem("Location") == null)
                 {
                     System.Xml.XmlAttribute aLocationAttribute = this.xmlPreference.CreateAttribute("Location");
-                    String aCurrentLocation;
-                    aLocationAttribute.Value = aCurrentLocation = CurrentLocation.ToString();
-                    aLocationString = aCurrentLocation;
+                    aLocationAttribute.Value = aLocationString = CurrentLocation.ToString();
                     schedulerNode.Attributes.Append(aLocationAttribute);
                     aLocationAttribute = null;
                 }
@@ -2092,7 +2078,7 @@ namespace LanteNo
                         {
                             xRow.Record[7].Editable = true;
                             // only queued reports may change priority
-                            if (Convert.ToString(xRow.Record[4].Value) != "0")
+                            if (Convert.ToString(xRow.Record[4].Value) != STATUS_IN_QUEUE)
                             {
                                 xRow.Record[7].Editable = false;
                             }

@@ -372,8 +372,7 @@ namespace LanteNo
 
                     afrmFieldChooser.Show();
 
-                    FieldChooser ctrlfieldchooser = (FieldChooser)afrmFieldChooser.wndFieldChooser.GetOcx();
-                    this.ReportControlMain.FieldChooser = ctrlfieldchooser;
+                    this.ReportControlMain.FieldChooser = (FieldChooser)afrmFieldChooser.wndFieldChooser.GetOcx();
                 }
                 else
                     if (afrmFieldChooser.Visible == true)
@@ -390,8 +389,7 @@ namespace LanteNo
                         afrmFieldChooser.Location = p;
 
                         afrmFieldChooser.Show();
-                        FieldChooser ctrlfieldchooser = (FieldChooser)afrmFieldChooser.wndFieldChooser.GetOcx();
-                        this.ReportControlMain.FieldChooser = ctrlfieldchooser;
+                        this.ReportControlMain.FieldChooser = (FieldChooser)afrmFieldChooser.wndFieldChooser.GetOcx();
                     }
 
                 afrmFieldChooser.StartPosition = FormStartPosition.CenterParent;
@@ -585,7 +583,7 @@ namespace LanteNo
                             break;
                         case (int)SRSScheduleQueueQuery.Statuses.Completed:
                             Record.AddItem(HelperClass.getTranslation("Completed"));
-                            Record.Tag = (int)99;
+                            Record.Tag = 99;
                             break;
                     }
 
@@ -760,8 +758,7 @@ namespace LanteNo
                 CommandBars.ToolTipContext.Style = XTPToolTipStyle.xtpToolTipOffice2007;
 
                 this.Pane = StatusBar.AddPane(0);
-                // The style value is passed as a raw number and cast to the pane style enum.
-                Pane.Style = (XtremeCommandBars.XTPStatusPaneStyle)256;
+                Pane.Style = XTPStatusPaneStyle.xtpStatusNoBorders;
                 Pane.Text = "0 " + HelperClass.getTranslation("Item(s)");
                 Pane.Width = 0;
             }

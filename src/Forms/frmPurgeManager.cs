@@ -326,8 +326,7 @@ namespace LanteNo.Forms
         {
             try
             {
-                int itemid = e.item.Id;
-                switch (itemid)
+                switch (e.item.Id)
                 {
                     case 1:
                         // The chained assignment locks or unlocks both date cells together. Each
